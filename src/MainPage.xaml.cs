@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using System.Data.Linq;
 
@@ -19,6 +17,10 @@ namespace WP7Charts3
          /// list, so Read Statii has to be pressed first.
          /// </summary>
          public List<Statii> myStatiiEditingList = null;
+         /// <summary>
+         /// Filled by Find Silver with the customers of the Silver tier.
+         /// </summary>
+         public List<Kunden> Silverkunden;
          private MyDataContext myDb;
 
          #region Konstruktoren
@@ -127,7 +129,6 @@ namespace WP7Charts3
 
         private void CmdFindSilver_Click(object sender, RoutedEventArgs e)
         {
-            myDb = new MyDataContext(@"Data Source=isostore:/DB.sdf");
             Statii mySilverStatus = null;
             foreach (Statii mystat in this.myStatiiEditingList)
             {
@@ -139,7 +140,7 @@ namespace WP7Charts3
             var xx = from Kunden p in myDb.Kunden
                      where p.myStatus == mySilverStatus.myStatusId
                      select p;
-            List<Kunden> Silverkunden = new List<Kunden>();
+            Silverkunden = new List<Kunden>();
             foreach (Kunden k in xx)
             {
                 Silverkunden.Add(k);
