@@ -70,7 +70,7 @@ namespace System.Windows
             ExceptionObject = exceptionObject;
         }
 
-        public Exception ExceptionObject { get; set; }
+        public Exception ExceptionObject { get; private set; }
 
         public bool Handled { get; set; }
     }
