@@ -13,10 +13,10 @@ namespace WP7Charts3
          public Table<Kunden> myKunden;
          public Table<Statii> myStatii;
          /// <summary>
-         /// Stays null until Read Statii runs. Rename Statii and Find Silver both loop over this
-         /// list, so Read Statii has to be pressed first.
+         /// Empty until Read Statii fills it. Rename Statii and Find Silver both loop over this
+         /// list, so before Read Statii they find no tier.
          /// </summary>
-         public List<Statii> myStatiiEditingList = null;
+         public List<Statii> myStatiiEditingList = new List<Statii>();
          /// <summary>
          /// Filled by Find Silver with the customers of the Silver tier.
          /// </summary>
@@ -98,6 +98,7 @@ namespace WP7Charts3
 
         private void CmdReadStatii_Click(object sender, RoutedEventArgs e)
         {
+            myDb.Dispose();
             myDb = new MyDataContext(@"Data Source=isostore:/DB.sdf");
 
             var queryStatii = from Statii d in myDb.Statii
@@ -133,10 +134,10 @@ namespace WP7Charts3
             foreach (Statii mystat in this.myStatiiEditingList)
             {
                 // Both names match, so the lookup works before and after the rename. If several
-                // match, the last one wins. If none match, mySilverStatus stays null and running
-                // the query fails.
+                // match, the last one wins. If none match, there is no Silver customer.
                 if (mystat.myName == "Silver" || mystat.myName == "OW Ruby") mySilverStatus = mystat;
             }
+            if (mySilverStatus == null) { Silverkunden = new List<Kunden>(); return; }
             var xx = from Kunden p in myDb.Kunden
                      where p.myStatus == mySilverStatus.myStatusId
                      select p;

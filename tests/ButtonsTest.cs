@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -60,12 +59,26 @@ namespace WP7Charts3.Tests
         }
 
         [Fact]
-        public void FindSilver_fails_when_there_is_no_Silver_tier()
+        public void RenameStatii_and_FindSilver_before_ReadStatii_find_no_tier()
+        {
+            Tap("CmdPopulate");
+            Tap("CmdRenameStatii");
+            Tap("CmdFindSilver");
+
+            Assert.Empty(page.Silverkunden);
+            using (MyDataContext db = Store())
+            {
+                Assert.Contains("Silver", db.Statii.Select(s => s.myName));
+            }
+        }
+
+        [Fact]
+        public void FindSilver_finds_no_customer_when_there_is_no_Silver_tier()
         {
             Tap("CmdReadStatii");
+            Tap("CmdFindSilver");
 
-            // No tier to read the id from: the query's parameter cannot be evaluated.
-            Assert.IsType<NullReferenceException>(Assert.Throws<InvalidOperationException>(() => Tap("CmdFindSilver")).InnerException);
+            Assert.Empty(page.Silverkunden);
         }
     }
 }
