@@ -101,7 +101,7 @@ namespace WP7Charts3
             myDb.Dispose();
             myDb = new MyDataContext(@"Data Source=isostore:/DB.sdf");
 
-            var queryStatii = from Statii d in myDb.Statii
+            var queryStatii = from d in myDb.Statii
                                     select d;
             // The rows are copied into a list so the entities stay tracked by myDb. A later change
             // to them is then saved by myDb.SubmitChanges.
@@ -110,7 +110,6 @@ namespace WP7Charts3
             {
                 myStatiiEditingList.Add(s);
             }
-            myStatiiEditingList = myStatiiEditingList;
 
         }
 
@@ -138,7 +137,7 @@ namespace WP7Charts3
                 if (mystat.myName == "Silver" || mystat.myName == "OW Ruby") mySilverStatus = mystat;
             }
             if (mySilverStatus == null) { Silverkunden = new List<Kunden>(); return; }
-            var xx = from Kunden p in myDb.Kunden
+            var xx = from p in myDb.Kunden
                      where p.myStatus == mySilverStatus.myStatusId
                      select p;
             Silverkunden = new List<Kunden>();
@@ -146,7 +145,6 @@ namespace WP7Charts3
             {
                 Silverkunden.Add(k);
             }
-            Silverkunden = Silverkunden;
         }
     }
 }
