@@ -137,11 +137,11 @@ namespace WP7Charts3
                 if (mystat.myName == "Silver" || mystat.myName == "OW Ruby") mySilverStatus = mystat;
             }
             if (mySilverStatus == null) { Silverkunden = new List<Kunden>(); return; }
-            var xx = from p in myDb.Kunden
+            var querySilverKunden = from p in myDb.Kunden
                      where p.myStatus == mySilverStatus.myStatusId
                      select p;
             Silverkunden = new List<Kunden>();
-            foreach (Kunden k in xx)
+            foreach (Kunden k in querySilverKunden)
             {
                 Silverkunden.Add(k);
             }
